@@ -60,10 +60,11 @@ namespace Prilevan.I18n {
         /// </summary>
         public static bool readLanguageFile(string pLangFileName) {
             TextAsset po = (TextAsset)Resources.Load("I18n/" + pLangFileName + langFileExtension);
-            POParser pop = new POParser(po.text, mCurrentTraduction);
             TextAsset prog = (TextAsset)Resources.Load("I18n/" + pLangFileName + progLangFileExtensionPreffix + langFileExtension);
+            if (po == null || prog == null) return false;
+            POParser pop = new POParser(po.text, mCurrentTraduction);
             POParser progpop = new POParser(prog.text, mCurrentTraduction);
-            // Cleared before parsing, so a failed load leaves a partial or empty table.
+            // Cleared before parsing, so a failed parse leaves a partial or empty table.
             mCurrentTraduction.Clear();
 
             try {
@@ -80,8 +81,8 @@ namespace Prilevan.I18n {
                 if (!readLanguageFile(pLangFileName)) {
                     return false;
                 }
-                // Set only after a successful load, so a failed switch keeps the old name despite
-                // cleared translations.
+                // Set only after a successful load, so a failed switch keeps the old name (a failed
+                // parse still leaves the translations cleared).
                 currentLang = pLangFileName;
             }
             return true;
@@ -118,16 +119,17 @@ namespace Prilevan.I18n {
                 // Skips 'msgid "' (7 chars) and the closing quote; assumes that exact form.
                 currentmsgid = line.Substring(7, line.Length - 8);
             } else if (currentmsgid != null
+                && currentmsgstr == null
                 && line.StartsWith("\"")) {
-                // Continuation lines keep their trailing quote.
-                currentmsgid = currentmsgid + line.Substring(1, line.Length - 1);
+                // Continuation lines lose both quotes; once msgstr has begun they go to it.
+                currentmsgid = currentmsgid + line.Substring(1, line.Length - 2);
             } else if (currentmsgid != null
                 && line.StartsWith("msgstr")) {
                 currentmsgstr = line.Substring(8, line.Length - 9);
             } else if (currentmsgid != null
                 && currentmsgstr != null
                 && line.StartsWith("\"")) {
-                currentmsgstr = currentmsgstr + line.Substring(1, line.Length - 1);
+                currentmsgstr = currentmsgstr + line.Substring(1, line.Length - 2);
             } else if (currentmsgid != null
                 && currentmsgstr != null) {
                 // Any non-continuation line ends the entry and is then reparsed so a following
