@@ -34,15 +34,13 @@ public class RotateContinuously : MonoBehaviour {
 		switch(LocalRotationAxis)
 		{
 		case RotationAxis.X:
-			// Rotate's axis is taken in local space by default, so passing world-space
-			// transform.right is converted again.
-			transform.Rotate(transform.right, currentSpeed*Time.deltaTime);
+			transform.Rotate(Vector3.right, currentSpeed*Time.deltaTime);
 			break;
 		case RotationAxis.Y:
-			transform.Rotate(transform.up, currentSpeed*Time.deltaTime);
+			transform.Rotate(Vector3.up, currentSpeed*Time.deltaTime);
 			break;
 		case RotationAxis.Z:
-			transform.Rotate(transform.forward, currentSpeed*Time.deltaTime);
+			transform.Rotate(Vector3.forward, currentSpeed*Time.deltaTime);
 			break;
 		}
 		

@@ -127,18 +127,18 @@ namespace UnityEngine
 		}
 
 		/// Sets the tooltip when the mouse is over the control, and records it in the Repaint pass.
-		internal static void Control(string kind, Rect screenRect, string text, Texture image, string controlTooltip)
+		internal static void Control(string kind, Rect screenRect, string text, Texture image, string controlTooltip, GUIStyle style = null)
 		{
 			Event e = Event.current;
 			if (e != null && !string.IsNullOrEmpty(controlTooltip) && screenRect.Contains(e.screenMouse))
 				tooltip = controlTooltip;
-			Engine.RecordGUI(kind, screenRect, text, image);
+			Engine.RecordGUI(kind, screenRect, text, image, style);
 		}
 
 		internal static Rect OnScreen(Rect r) { return new Rect(r.x + offset.x, r.y + offset.y, r.width, r.height); }
 
 		public static void Label(Rect position, string text) { Label(position, new GUIContent(text)); }
-		public static void Label(Rect position, string text, GUIStyle style) { Label(position, new GUIContent(text)); }
+		public static void Label(Rect position, string text, GUIStyle style) { Control("Label", OnScreen(position), text, null, null, style); }
 		public static void Label(Rect position, Texture image) { Label(position, new GUIContent(image, "")); }
 		public static void Label(Rect position, GUIContent content) { Control("Label", OnScreen(position), content.text, content.image, content.tooltip); }
 
