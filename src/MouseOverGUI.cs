@@ -7,15 +7,15 @@ public class MouseOverGUI: MonoBehaviour
 {
 	public static bool isOverGUI = false;
 	/// <summary>
-	/// The flags read inverted: entering this collider clears isOverGUI, leaving it sets it.
+	/// Entering this collider sets isOverGUI, leaving it clears it.
 	/// </summary>
 	void OnMouseEnter()
 	{
-		isOverGUI = false;
+		isOverGUI = true;
 	}
 	
 	void OnMouseExit()
 	{
-		isOverGUI = true;
+		isOverGUI = false;
 	}
 }

@@ -119,8 +119,17 @@ namespace UnityEngine
 			set { sharedMaterial = value; m_instanced = true; }
 		}
 
-		/// The unit box around the transform, scaled by its lossy scale.
-		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
+		/// The world axis-aligned box around the transform's unit box (scaled and rotated).
+		public Bounds bounds
+		{
+			get
+			{
+				Bounds b = new Bounds(transform.position, Vector3.zero);
+				for (int i = 0; i < 8; i++)
+					b.Encapsulate(transform.TransformPoint(new Vector3((i & 1) - 0.5f, (i >> 1 & 1) - 0.5f, (i >> 2 & 1) - 0.5f)));
+				return b;
+			}
+		}
 	}
 
 	public class MeshRenderer : Renderer { }
