@@ -132,17 +132,7 @@ namespace UnityEngine
 		public Vector3 center;
 		public Vector3 size = Vector3.one;
 
-		public override Bounds bounds
-		{
-			get
-			{
-				Bounds b = new Bounds(transform.TransformPoint(center), Vector3.zero);
-				for (int i = 0; i < 8; i++)
-					b.Encapsulate(transform.TransformPoint(center + Vector3.Scale(size / 2,
-						new Vector3((i & 1) == 0 ? -1 : 1, (i & 2) == 0 ? -1 : 1, (i & 4) == 0 ? -1 : 1))));
-				return b;
-			}
-		}
+		public override Bounds bounds { get { return transform.WorldBox(center, size); } }
 	}
 
 	public class CharacterController : Collider

@@ -349,6 +349,16 @@ namespace UnityEngine
 		/// Turns by angle degrees about an axis given in local space.
 		public void Rotate(Vector3 axis, float angle) { localRotation = m_localRotation * Quaternion.AngleAxis(angle, axis); }
 
+		/// The world axis-aligned box around a local box.
+		internal Bounds WorldBox(Vector3 center, Vector3 size)
+		{
+			Bounds b = new Bounds(TransformPoint(center), Vector3.zero);
+			for (int i = 0; i < 8; i++)
+				b.Encapsulate(TransformPoint(center + Vector3.Scale(size / 2,
+					new Vector3((i & 1) == 0 ? -1 : 1, (i & 2) == 0 ? -1 : 1, (i & 4) == 0 ? -1 : 1))));
+			return b;
+		}
+
 		internal void Detach()
 		{
 			if (m_parent != null)

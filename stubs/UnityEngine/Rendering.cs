@@ -120,16 +120,7 @@ namespace UnityEngine
 		}
 
 		/// The world axis-aligned box around the transform's unit box (scaled and rotated).
-		public Bounds bounds
-		{
-			get
-			{
-				Bounds b = new Bounds(transform.position, Vector3.zero);
-				for (int i = 0; i < 8; i++)
-					b.Encapsulate(transform.TransformPoint(new Vector3((i & 1) - 0.5f, (i >> 1 & 1) - 0.5f, (i >> 2 & 1) - 0.5f)));
-				return b;
-			}
-		}
+		public Bounds bounds { get { return transform.WorldBox(Vector3.zero, Vector3.one); } }
 	}
 
 	public class MeshRenderer : Renderer { }
