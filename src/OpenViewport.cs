@@ -15,7 +15,7 @@ public class OpenViewport : Interaction {
 	bool isOpened;
 	
 	public override Interaction.Mode InteractionMode{	get{ return Interaction.Mode.DISCRETE;}}
-	bool possible;
+	bool possible=true;
 	public override bool Possible {
 		get {
 			return possible;

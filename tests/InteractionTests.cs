@@ -507,8 +507,6 @@ public class InteractionTests
 				eye.targetTexture.name = "View";
 				v.background = Tex("Frame");
 				v.normalizedSize = 0.25f;
-				// Its own field starts false and nothing in the editor sets it.
-				v.Possible = true;
 			});
 			Choose(GameObject.Find("Lamp"));
 			Host.Run(0.3f);
