@@ -19,13 +19,13 @@ namespace UnityEngine
 
 	public struct Resolution
 	{
-		public int width, height, refreshRate;
+		public int width, height;
 	}
 
 	public static class Screen
 	{
 		internal static int w = 1024, h = 768;
-		internal static Resolution desktop = new Resolution { width = 1920, height = 1080, refreshRate = 60 };
+		internal static Resolution desktop = new Resolution { width = 1920, height = 1080 };
 
 		public static int width { get { return w; } }
 		public static int height { get { return h; } }
@@ -84,7 +84,7 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None, Space, Return, Escape, LeftControl, RightControl
+		None, RightControl
 	}
 
 	public static class Input
