@@ -217,31 +217,25 @@ namespace UnityEngine
 			if (dir.sqrMagnitude == 0)
 				return false;
 			float best = float.PositiveInfinity;
-			foreach (GameObject go in Engine.Objects()) {
-				if (!go.activeInHierarchy || (layerMask & (1 << go.layer)) == 0)
+			foreach (Collider c in Engine.Active<Collider>(c => c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0)) {
+				Bounds box = c.bounds;
+				Bounds wide = new Bounds(box.center, box.size + halfSize * 2);
+				if (Inside(wide, origin))
 					continue;
-				foreach (Collider c in go.GetComponents<Collider>()) {
-					if (!c.enabled)
-						continue;
-					Bounds box = c.bounds;
-					Bounds wide = new Bounds(box.center, box.size + halfSize * 2);
-					if (Inside(wide, origin))
-						continue;
-					float enter = 0;
-					int axis = -1;
-					if (!Enter(wide, origin, dir, ref enter, ref axis) || enter > distance || enter >= best)
-						continue;
-					best = enter;
-					Vector3 at = origin + dir * enter;
-					Vector3 normal = Vector3.zero;
-					normal[axis] = dir[axis] > 0 ? -1 : 1;
-					hitInfo = new RaycastHit {
-						collider = c,
-						distance = enter,
-						normal = normal,
-						point = Vector3.Min(Vector3.Max(at, box.min), box.max)
-					};
-				}
+				float enter = 0;
+				int axis = -1;
+				if (!Enter(wide, origin, dir, ref enter, ref axis) || enter > distance || enter >= best)
+					continue;
+				best = enter;
+				Vector3 at = origin + dir * enter;
+				Vector3 normal = Vector3.zero;
+				normal[axis] = dir[axis] > 0 ? -1 : 1;
+				hitInfo = new RaycastHit {
+					collider = c,
+					distance = enter,
+					normal = normal,
+					point = Vector3.Min(Vector3.Max(at, box.min), box.max)
+				};
 			}
 			return hitInfo.collider != null;
 		}

@@ -39,12 +39,8 @@ namespace UnityEngine
 		/// The first component of that type on an active object.
 		public static Object FindObjectOfType(Type type)
 		{
-			foreach (GameObject go in Engine.Objects())
-				if (go.activeInHierarchy)
-					foreach (Component c in go.m_components)
-						if (type.IsInstanceOfType(c) && !c.m_destroyed)
-							return c;
-			return null;
+			List<Component> found = Engine.Active<Component>(type.IsInstanceOfType);
+			return found.Count > 0 ? found[0] : null;
 		}
 
 		/// Clones a game object (or a component's game object) with its children and components;
