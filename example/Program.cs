@@ -12,8 +12,6 @@ public static class Program
 	{
 		Host.AddScene("HazardHunt", HazardHunt.Build);
 		Host.LoadScene("HazardHunt");
-		// The player shows the scene's first frame before any input reaches it.
-		Host.Frame();
 		string line;
 		while ((line = Console.ReadLine()) != null) {
 			string[] words = line.Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
@@ -49,11 +47,13 @@ public static class Program
 			break;
 		case "up":
 			Host.MouseButton(0, false);
+			Host.Frame();
 			break;
 		case "click":
 			Host.MouseButton(0, true);
 			Host.Frame();
 			Host.MouseButton(0, false);
+			Host.Frame();
 			break;
 		case "key":
 		case "keyup":

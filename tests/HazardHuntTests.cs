@@ -44,6 +44,21 @@ public class HazardHuntTests
 	}
 
 	[Fact]
+	public void AMouseAlreadyOnAHazardAsTheSceneLoadsHighlightsItAndShowsItsPopup()
+	{
+		DisplayScore.score = 0;
+		Host.Reset();
+		Host.AddScene("Test", global::HazardHunt.Build);
+		Host.LoadScene("Test");
+		GameObject socket = Find("Socket");
+		Play.Point(socket);
+		string printed = Play.Output(() => Host.Run(1));
+		Assert.DoesNotContain("Exception", printed);
+		Assert.True(HighlightAlpha(socket) > 0.4f);
+		Assert.Contains(SocketText, Play.Texts());
+	}
+
+	[Fact]
 	public void ClickingAHazardMakesItSafeAndScoresButADragDoesNot()
 	{
 		HazardHunt();
