@@ -7,7 +7,7 @@ namespace UnityEngine
 {
 	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
 	public enum LightType { Spot, Directional, Point }
-	public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+	public enum WrapMode { Default = 0, ClampForever = 8 }
 
 	public class Camera : Behaviour
 	{
@@ -178,7 +178,6 @@ namespace UnityEngine
 		public Collider collider;
 
 		public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
 
 	/// Casts against the world boxes of the enabled colliders of active objects, widened by the
@@ -280,7 +279,6 @@ namespace UnityEngine
 	public struct NavMeshHit
 	{
 		public Vector3 position;
-		public bool hit;
 	}
 
 	/// The whole world walks: there is no navigation mesh to sample.
@@ -288,7 +286,7 @@ namespace UnityEngine
 	{
 		public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int allowedMask)
 		{
-			hit = new NavMeshHit { position = sourcePosition, hit = true };
+			hit = new NavMeshHit { position = sourcePosition };
 			return true;
 		}
 
@@ -383,8 +381,6 @@ namespace UnityEngine
 				s.time += s.speed * Time.deltaTime;
 				if (wrapMode == WrapMode.ClampForever)
 					s.time = Mathf.Clamp(s.time, 0, s.length);
-				else if (wrapMode == WrapMode.Loop)
-					s.time = Mathf.Repeat(s.time, s.length);
 				else if (s.time > s.length || s.time < 0) {
 					s.time = 0;
 					s.enabled = false;

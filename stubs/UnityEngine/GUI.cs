@@ -41,7 +41,6 @@ namespace UnityEngine
 		public Texture image;
 		public string tooltip = "";
 
-		public GUIContent() { }
 		public GUIContent(string text) { this.text = text; }
 		public GUIContent(Texture image, string tooltip) { this.image = image; this.tooltip = tooltip; }
 	}

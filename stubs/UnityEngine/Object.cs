@@ -43,16 +43,9 @@ namespace UnityEngine
 			return found.Count > 0 ? found[0] : null;
 		}
 
-		/// Clones a game object (or a component's game object) with its children and components;
-		/// references into the original hierarchy point at the clone's counterparts.
-		public static Object Instantiate(Object original)
-		{
-			Component comp = original as Component;
-			GameObject go = comp != null ? comp.gameObject : (GameObject)original;
-			Dictionary<object, object> map;
-			GameObject clone = Engine.Clone(go, out map);
-			return comp != null ? (Object)map[comp] : clone;
-		}
+		/// Clones a game object with its children and components; references into the original
+		/// hierarchy point at the clone's counterparts.
+		public static Object Instantiate(Object original) { return Engine.Clone((GameObject)original); }
 
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 	}
@@ -134,11 +127,10 @@ namespace UnityEngine
 				Collect(t.GetChild(i), type, includeInactive, found);
 		}
 
-		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		public void SendMessage(string methodName) { SendMessage(methodName, SendMessageOptions.RequireReceiver); }
+		public void SendMessage(string methodName, SendMessageOptions options)
 		{
-			if (!Engine.Send(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
+			if (!Engine.Send(this, methodName, null) && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 
@@ -197,7 +189,6 @@ namespace UnityEngine
 
 		public void SendMessage(string methodName) { m_gameObject.SendMessage(methodName); }
 		public void SendMessage(string methodName, SendMessageOptions options) { m_gameObject.SendMessage(methodName, options); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver) { m_gameObject.SendMessage(methodName, value, options); }
 
 		public Collider collider { get { return m_gameObject.collider; } }
 		public Renderer renderer { get { return m_gameObject.renderer; } }
@@ -260,7 +251,6 @@ namespace UnityEngine
 		internal bool done;
 		internal float resumeTime;
 		internal int lastFrame;
-		internal Coroutine waitFor;
 	}
 
 	public sealed class WaitForSeconds : YieldInstruction
@@ -366,10 +356,9 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
 	public sealed class RequireComponent : Attribute
 	{
-		public Type m_Type0, m_Type1, m_Type2;
-		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-		public RequireComponent(Type requiredComponent, Type requiredComponent2) : this(requiredComponent) { m_Type1 = requiredComponent2; }
-		public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) : this(requiredComponent, requiredComponent2) { m_Type2 = requiredComponent3; }
+		internal readonly Type[] types;
+		public RequireComponent(Type requiredComponent) { types = new[] { requiredComponent }; }
+		public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) { types = new[] { requiredComponent, requiredComponent2, requiredComponent3 }; }
 	}
 
 	[AttributeUsage(AttributeTargets.Class)]

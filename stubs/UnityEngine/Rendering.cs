@@ -22,15 +22,13 @@ namespace UnityEngine
 		readonly Dictionary<string, float> m_floats = new Dictionary<string, float>();
 		readonly Dictionary<string, Texture> m_textures = new Dictionary<string, Texture>();
 
-		public Shader shader;
 		public Vector2 mainTextureOffset;
 
-		public Material(Shader shader) { this.shader = shader; name = shader != null ? shader.name : ""; }
+		public Material(Shader shader) { name = shader != null ? shader.name : ""; }
 
 		public Material(Material source)
 		{
 			name = source.name;
-			shader = source.shader;
 			mainTextureOffset = source.mainTextureOffset;
 			m_colors = new Dictionary<string, Color>(source.m_colors);
 			m_floats = new Dictionary<string, float>(source.m_floats);
@@ -157,11 +155,7 @@ namespace UnityEngine
 		public void Stop() { m_playing = false; }
 	}
 
-	public class Font : Object
-	{
-		public Font() { }
-		public Font(string name) { this.name = name; }
-	}
+	public class Font : Object { }
 
 	/// A GUITexture or GUIText: its transform's position x,y is the viewport point of its centre
 	/// and its scale x,y the viewport size.
