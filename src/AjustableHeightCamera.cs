@@ -55,7 +55,7 @@ public class AjustableHeightCamera: MonoBehaviour
 				characterController.radius,
 				Vector3.up,
 				out hit,
-				currentEyesHeight-characterController.height - characterController.radius,
+				currentEyesHeight-characterController.height + characterController.radius + VerticalDistanceToCollider,
 				mask.value
 			) &&
 			!Physics.CapsuleCast(characterController.transform.position - Vector3.up * (characterController.height/2-characterController.radius),

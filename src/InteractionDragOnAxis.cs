@@ -67,6 +67,27 @@ public class InteractionDragOnAxis : Interaction
         Vector3 mousePosition_ws = Camera.main.ScreenToWorldPoint(mousePosition);
 
         Vector3 deltaPosition = (mousePosition_ws - lastOnInteractionMousePosition_ws);
+        // Keeps only the part of the move along the drag axis, or in the X-Y plane
+        Transform space = AxisCoordinateSpace == CoordinateSpace.LOCAL ? transform
+            : AxisCoordinateSpace == CoordinateSpace.CAMERA ? Camera.main.transform : null;
+        Vector3 xAxis = space != null ? space.right : Vector3.right;
+        Vector3 yAxis = space != null ? space.up : Vector3.up;
+        Vector3 zAxis = space != null ? space.forward : Vector3.forward;
+        switch (DragAxis)
+        {
+            case Axis.X:
+                deltaPosition = xAxis * Vector3.Dot(deltaPosition, xAxis);
+                break;
+            case Axis.Y:
+                deltaPosition = yAxis * Vector3.Dot(deltaPosition, yAxis);
+                break;
+            case Axis.Z:
+                deltaPosition = zAxis * Vector3.Dot(deltaPosition, zAxis);
+                break;
+            case Axis.X_Y:
+                deltaPosition -= zAxis * Vector3.Dot(deltaPosition, zAxis);
+                break;
+        }
         transform.position += deltaPosition;
 
         lastOnInteractionMousePosition_ws = mousePosition_ws;

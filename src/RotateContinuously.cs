@@ -44,8 +44,8 @@ public class RotateContinuously : MonoBehaviour {
 			break;
 		}
 		
-		// Stop if it is too small
-		if(currentSpeed < 0.01f)
+		// Stop once it has slowed down to almost nothing after OnEnd
+		if(currentSpeedTarget == 0.0f && Mathf.Abs(currentSpeed) < 0.01f)
 		{
 			enabled = false;
 		}

@@ -30,9 +30,9 @@ public class WrapGUIText: MonoBehaviour
 			string result = string.Empty;
 			for (int i = 0; i < words.Length; i++) {
 				
-				// A word written as a tag counts as zero width and gets no trailing space.
+				// A word written as a tag counts as zero width, and gets its trailing space like any word.
 				if(words[i].StartsWith("<") && words[i].EndsWith(">")) {
-					result += words[i];
+					result += words[i] + " ";
 					continue;
 				}
 				

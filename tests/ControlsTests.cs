@@ -129,9 +129,19 @@ public class ControlsTests
 		Host.Run(1);
 		Assert.Equal(1.1f, eyes.position.y, 2);
 		Host.Key(KeyCode.RightControl, false);
-		Box("Ceiling", new Vector3(0, 2.55f, 0), new Vector3(4, 1, 4)); // its underside at 2.05
+		GameObject ceiling = Box("Ceiling", new Vector3(0, 2.55f, 0), new Vector3(4, 1, 4)); // its underside at 2.05
 		Host.Run(1);
 		Assert.Equal(1.55f, eyes.position.y, 2);
+
+		// Walking at 1.5 m/s toward its edge, now at x 2, the eyes dip 0.3 s before the head is under it.
+		ceiling.transform.position = new Vector3(4, 2.55f, 0);
+		Host.Run(1);
+		Transform player = eyes.parent;
+		while (eyes.position.y > 1.64f) {
+			player.position += Vector3.right * 0.03f;
+			Host.Frame();
+		}
+		Assert.True(2 - player.position.x > 0.7f, player.position.x.ToString());
 	}
 
 	[Fact]

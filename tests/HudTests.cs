@@ -305,7 +305,7 @@ public class HudTests
 			sized.gameObject.AddComponent<FontSizeAjustedToScreenSize>().factor = 40;
 			wrapped = new GameObject("Wrapped").AddComponent<GUIText>();
 			wrapped.transform.localScale = new Vector3(0.1f, 0.1f, 1);
-			wrapped.text = "aaaa bbbb cccc dddd eeee";
+			wrapped.text = "aaaa <b>bbbb</b> cccc dddd eeee ffff <i>gggg</i>";
 			wrapped.fontSize = 10;
 			wrapped.gameObject.AddComponent<WrapGUIText>();
 			logo = new GameObject("Logo").AddComponent<GUITexture>();
@@ -319,7 +319,7 @@ public class HudTests
 		Host.Frame();
 		Assert.Equal("<color=#ff00007f>A</color> <color=#00FF007f>B</color>", rich.text);
 		Assert.Equal(30, sized.fontSize);
-		Assert.Equal("aaaa bbbb cccc dddd\neeee", wrapped.text);
+		Assert.Equal("aaaa <b>bbbb</b> cccc dddd eeee\nffff <i>gggg</i>", wrapped.text);
 		Assert.Equal(1200f * 89 / 98 / 800, logo.transform.localScale.y, 4);
 		Assert.Equal(logo.transform.localScale.y / 2, logo.transform.localPosition.y, 4);
 		Assert.Equal(0.375f, banner.transform.localScale.y, 4);
@@ -383,7 +383,7 @@ public class HudTests
 			grow.maxScale = Vector3.one * 2;
 			grow.minScale = Vector3.one;
 			RotateContinuously turn = go.AddComponent<RotateContinuously>();
-			turn.Speed = 90;
+			turn.Speed = 10;
 			turn.LocalRotationAxis = RotateContinuously.RotationAxis.X;
 		});
 		Assert.Equal(Vector3.zero, go.transform.localScale);
@@ -393,7 +393,7 @@ public class HudTests
 		Host.Run(2);
 		Assert.InRange(go.transform.localScale.x, 0.5f, 2.5f);
 		Assert.True(Vector3.Distance(go.transform.right, new Vector3(0, 0, -1)) < 1e-3f);
-		Assert.True(Quaternion.Angle(go.transform.rotation, Quaternion.Euler(0, 90, 0)) > 30);
+		Assert.True(Quaternion.Angle(go.transform.rotation, Quaternion.Euler(0, 90, 0)) > 5);
 
 		trigger.enabled = false;
 		Host.Run(10);

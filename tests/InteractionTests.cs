@@ -112,8 +112,8 @@ public class InteractionTests
 		Host.Run(0.3f);
 	}
 
-	/// Presses on go, moves 6 px (the drag begins), then dx px in one frame, and releases.
-	static void Drag(GameObject go, float dx)
+	/// Presses on go, moves 6 px (the drag begins), then dx, dy px in one frame, and releases.
+	static void Drag(GameObject go, float dx, float dy = 0)
 	{
 		Play.Point(go);
 		Host.Frame();
@@ -122,7 +122,7 @@ public class InteractionTests
 		Host.Frame();
 		Host.Mouse(m.x + 6, m.y);
 		Host.Frame();
-		Host.Mouse(m.x + 6 + dx, m.y);
+		Host.Mouse(m.x + 6 + dx, m.y + dy);
 		Host.Frame();
 		Host.MouseButton(0, false);
 		Host.Frame();
@@ -260,7 +260,7 @@ public class InteractionTests
 	}
 
 	[Fact]
-	public void DragAnimatesWithinBoundsOrMovesTheObject()
+	public void DragAnimatesWithinBoundsOrMovesTheObjectAlongItsAxis()
 	{
 		GameObject drawer = null, lid = null, box = null;
 		DragAnimate lidDrag = null;
@@ -283,6 +283,7 @@ public class InteractionTests
 			lid.AddComponent<UpdateDragAnimateBounds>().EndBounds = new List<DragAnimate> { d };
 			box = Thing("Box", 1.5f);
 			box.AddComponent<InteractionDragOnAxis>();
+			box.transform.rotation = Quaternion.Euler(0, 0, 90); // its own X axis points up
 		});
 		Drag(drawer, 10);
 		float released = State(drawer).normalizedTime;
@@ -297,9 +298,10 @@ public class InteractionTests
 		Drag(lid, 400);
 		Host.Run(1);
 		Assert.Equal(0.5f, State(lid).normalizedTime);
-		float x = Host.ScreenPointOf(box).x;
-		Drag(box, 40);
-		Assert.Equal(x + 40, Host.ScreenPointOf(box).x, 1);
+		Vector3 at = Host.ScreenPointOf(box);
+		Drag(box, 40, 30);
+		Assert.Equal(at.x, Host.ScreenPointOf(box).x, 1);
+		Assert.Equal(at.y + 30, Host.ScreenPointOf(box).y, 1);
 	}
 
 	[Fact]
