@@ -47,7 +47,6 @@ public static class Program
 			break;
 		case "up":
 			Host.MouseButton(0, false);
-			Host.Frame();
 			break;
 		case "click":
 			Host.MouseButton(0, true);
