@@ -78,9 +78,9 @@ public class FocusManager : MonoBehaviour {
         // A copy, so fading alpha never changes the shared asset, whose alpha FocusOn reads as the
         // fade target.
         screenBackground.renderer.material = new Material(backgroundMaterial);
-        // Scaled to 100 so it covers the view from just inside the far plane, behind the focused
-        // object.
-        screenBackground.transform.eulerAngles = new Vector3(-90, 0, 0);
+        // Faces the focus camera; FocusOn scales it to cover the view from just inside the far
+        // plane, behind the focused object.
+        screenBackground.transform.localEulerAngles = new Vector3(0, 0, 0);
         screenBackground.transform.localScale = new Vector3(100, 100, 100);
         screenBackground.layer = LayerMask.NameToLayer("Focus");
 
@@ -109,6 +109,8 @@ public class FocusManager : MonoBehaviour {
         // Just inside the far plane (far 1000 puts it at 999.9) so the backdrop is never clipped
         // and stays behind the object.
         screenBackground.transform.localPosition = new Vector3(0, 0, focusCamera.camera.farClipPlane - .1f);
+        float backgroundHeight = 2 * (focusCamera.camera.farClipPlane - .1f) * Mathf.Tan(focusCamera.camera.fieldOfView * Mathf.Deg2Rad / 2);
+        screenBackground.transform.localScale = new Vector3(backgroundHeight * focusCamera.camera.aspect, backgroundHeight, 1);
         focusCamera.camera.depth = focusCamera.camera.depth + 1;
         focusCamera.camera.clearFlags = CameraClearFlags.SolidColor;
         
@@ -168,8 +170,10 @@ public class FocusManager : MonoBehaviour {
     IEnumerator CheckFocusStopped() {
         while (true) {
             // Compares the alpha target, not the actual alpha, so the backdrop can still be fading
-            // when focus ends.
-            if (Vector3.Distance(centerOfFocus.transform.eulerAngles, initialCamera.transform.eulerAngles) < .05f && 
+            // when focus ends. Pitch and yaw compare across the 0/360 wrap; roll is not compared,
+            // since the orbit always levels it.
+            if (Mathf.Abs(Mathf.DeltaAngle(centerOfFocus.transform.eulerAngles.x, initialCamera.transform.eulerAngles.x)) < .05f &&
+                Mathf.Abs(Mathf.DeltaAngle(centerOfFocus.transform.eulerAngles.y, initialCamera.transform.eulerAngles.y)) < .05f &&
                 Vector3.Distance(focusCamera.transform.localPosition, initialFocusCameraTarget_cofRef) < .05f &&
                 backgroundAlphaTarget < .05f &&
                 focusLight.light.intensity < .05f) {
@@ -206,7 +210,7 @@ public class FocusManager : MonoBehaviour {
                 if (Input.GetMouseButton(0)) {
                     // Pitch wraps to [-180,180] before clamping to ±85 so the camera never flips
                     // over a pole.
-                    centerOfFocusTargetEulerAngles += new Vector3(-Input.GetAxis("Mouse Y") * yawSensitivity, Input.GetAxis("Mouse X") * pitchSensitivity, 0);
+                    centerOfFocusTargetEulerAngles += new Vector3(-Input.GetAxis("Mouse Y") * pitchSensitivity, Input.GetAxis("Mouse X") * yawSensitivity, 0);
                     while (centerOfFocusTargetEulerAngles.x > 180) centerOfFocusTargetEulerAngles.x -= 360;
                     while (centerOfFocusTargetEulerAngles.x < -180) centerOfFocusTargetEulerAngles.x += 360;
 

@@ -155,10 +155,11 @@ public class InteractiveObjectMenu : MonoBehaviour
 	        {
 	            if(hoveredInteraction != null)
 	            {
-	                if(Event.current.button == 0 && Event.current.type == EventType.MouseUp)
+	                if(Event.current.button == 0 && Event.current.type == EventType.MouseUp
+	                    && interactiveObject.CurrentState == InteractiveObject.State.Menu)
 	                {
 	                    // Runs the chosen interaction before the menu exit, while the object is
-	                    // still in Menu state.
+	                    // still in Menu state; not again while the menu closes.
 	                    hoveredInteraction.OnInteraction();
 	                    Event.current.Use();
 	                    interactiveObject.Process(InteractiveObject.Transition.OnMenuExit);

@@ -94,9 +94,6 @@ public class MouseTripleInteraction : MonoBehaviour {
 			}},
 			{new StateTransition(State.HoldClickDown,Transition.OnDeltaMousePositionStartDrag),()=>{
 				SendMessage("OnDragBegin",SendMessageOptions.DontRequireReceiver);
-				// Sent without DontRequireReceiver, so Unity reports an error here if nothing
-				// handles OnDrag.
-				SendMessage("OnDrag");
 				StopAllCoroutines();
 				currentState=State.Drag;
 			}},

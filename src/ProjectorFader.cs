@@ -16,7 +16,7 @@ public class ProjectorFader: MonoBehaviour {
 	private float minNearClipPlane;
 	private float currentNearClipPlane;
 	/// <summary>
-	/// Starts at 0, so the near plane is pulled towards 0 until FadeIn or FadeOut is received.
+	/// Starts at the inspector near plane, which stays until FadeIn or FadeOut is received.
 	/// </summary>
 	private float targetNearClipPlane;
 	private float velocityNearClipPlane;
@@ -25,6 +25,7 @@ public class ProjectorFader: MonoBehaviour {
 		projector = GetComponent<Projector>();
 		// The inspector near plane is the closest value; maxNearClipPlane is the faded-out value.
 		minNearClipPlane = projector.nearClipPlane;
+		targetNearClipPlane = minNearClipPlane;
     }
     
 	/// Put back the near clip plane closest from us

@@ -151,7 +151,7 @@ public class ControlsTests
 		GameObject a = null, b = null, hazard = null, cursor = null;
 		NavMeshAgent agent = null;
 		Material tint = null;
-		Projector projector = null;
+		Projector projector = null, lamp = null;
 		Play.Scene(() => {
 			MainCamera(new Vector3(0, 6, -6), 45);
 			Box("Floor", new Vector3(0, -0.5f, 0), new Vector3(40, 1, 40));
@@ -178,12 +178,14 @@ public class ControlsTests
 			go.gotoCursor = new GameObject("Goto");
 			go.gotoCursor.AddComponent<ProjectorFader>().maxNearClipPlane = 5;
 			projector = go.gotoCursor.GetComponent<Projector>();
+			lamp = new GameObject("Lamp").AddComponent<ProjectorFader>().GetComponent<Projector>();
 		});
 		Play.Point(a);
 		Host.Run(0.5f);
 		Near(a.transform.position, cursor.transform.position);
 		Assert.Equal(0.8f, tint.GetColor("_TintColor").a, 2); // over the floor: the pick cursor shows
 		Assert.Equal(5, projector.nearClipPlane, 2); // the goto cursor only while pressed
+		Assert.Equal(0.1f, lamp.nearClipPlane, 2); // no message yet: it keeps its near plane
 		Host.MouseButton(0, true);
 		Host.Run(0.5f);
 		Assert.Equal(0.1f, projector.nearClipPlane, 2);

@@ -52,9 +52,9 @@ public class I18nTests
 			Assert.Equal("Exit", (string)quit);
 			Assert.Equal("Open the door", (string)open);
 		},
-			"fr.po.txt", "# French\nmsgid \"Open the door\"\nmsgstr \"Ouvrir \"\n\"la porte\"\n\n"
+			"fr.po.txt", "# French\nmsgid \"\"\nmsgstr \"\"\n\"Language: fr\\n\"\n\nmsgid \"Open the door\"\nmsgstr \"Ouvrir \"\n\"la porte\"\n\n"
 				+ "msgid \"\"\n\"Close \"\n\"the door\"\nmsgstr \"Fermer la porte\"\n",
-			"fr.prog.po.txt", "msgid \"Quit\"\r\nmsgstr \"Quitter\"\r\n",
+			"fr.prog.po.txt", "msgid \"\"\r\nmsgstr \"Language: fr\\n\"\r\n\r\nmsgid \"Quit\"\r\nmsgstr \"Quitter\"\r\n",
 			"en.po.txt", "",
 			"en.prog.po.txt", "msgid \"Quit\"\nmsgstr \"Exit\"\n",
 			"de.po.txt", "msgid \"Quit\"\nmsgstr \"Beenden\"\n");
@@ -68,14 +68,20 @@ public class I18nTests
 			POTFileGenerator.ClearTranslationDict();
 			I18nString debug = "Debug";
 			debug.isInternal = true;
-			foreach (I18nString s in new I18nString[] { "Open", "Close", "Open", debug })
+			string say = "Say \"hi\"\\\nnow";
+			foreach (I18nString s in new I18nString[] { "Open", "Close", "Open", debug, say })
 				POTFileGenerator.AddI18nString(s);
 			POTFileGenerator.writePOTFiles();
 			POTFileGenerator.ClearTranslationDict();
 
 			string common = File.ReadAllText(Path.Combine(dir, "commonLang.pot"));
 			string[] entries = common.Split("\n\n", StringSplitOptions.RemoveEmptyEntries);
-			Assert.Equal(new[] { "msgid \"Close\"\nmsgstr \"\"", "msgid \"Open\"\nmsgstr \"\"" }, entries.OrderBy(e => e));
+			Assert.Equal(new[] { "msgid \"Close\"\nmsgstr \"\"", "msgid \"Open\"\nmsgstr \"\"",
+				"msgid \"Say \\\"hi\\\"\\\\\\nnow\"\nmsgstr \"\"" }, entries.OrderBy(e => e));
+			// The escapes read back as the text.
+			var read = new System.Collections.Generic.Dictionary<string, string>();
+			new POParser(common, read).Parse();
+			Assert.Contains(say, read.Keys);
 			Assert.Equal("msgid \"Debug\"\nmsgstr \"\"\n\n", File.ReadAllText(Path.Combine(dir, "commonLang.prog.pot")));
 		});
 	}

@@ -179,6 +179,7 @@ public class InteractionTests
 			on.gameObjectToActivate = bulb = new GameObject("Bulb");
 			bulb.SetActive(false);
 			Add<MoveTo>(lamp, "Go").Destinations = new[] { lamp.transform };
+			Add<Deactivate>(lamp, "Switch off").gameObjectToDeactivate = bulb;
 			box = Thing("Box", 1);
 		});
 		InteractiveObject io = lamp.GetComponent<InteractiveObject>();
@@ -191,13 +192,14 @@ public class InteractionTests
 		Play.Click();
 		Host.Run(0.3f);
 		Assert.Equal(InteractiveObject.State.Menu, io.CurrentState);
-		Assert.Equal(new[] { "ring1", "Switch on" }, Shown());
-		Hover(0, 1);
+		Assert.Equal(new[] { "ring1", "Switch on", "Switch off" }, Shown());
+		Hover(0, 2);
 		Assert.Contains("Switch on!", Shown());
 		Assert.Equal(new[] { "Switch on", "Lamp" }, Play.Texts());
 		Play.Click();
 		Assert.True(bulb.activeSelf);
 		Assert.Equal(InteractiveObject.State.Waiting, io.CurrentState);
+		Play.Click(); // again while the menu closes: it runs no more
 		Host.Run(0.3f);
 		Assert.Empty(Shown());
 		Open(lamp);
@@ -228,6 +230,9 @@ public class InteractionTests
 			chair = Thing("Chair", 1);
 		});
 		Camera cam = Camera.main;
+		// A camera with some roll: the focus still ends.
+		cam.GetComponent<MouseLook>().axes = MouseLook.RotationAxes.MouseX;
+		cam.transform.eulerAngles = new Vector3(0, 0, 5);
 		Play.Point(vase);
 		Host.Frame();
 		Host.MouseButton(0, true);
@@ -240,6 +245,12 @@ public class InteractionTests
 		Camera focus = GameObject.Find("Focus Camera").camera;
 		Assert.Equal(new[] { cam.depth + 1, 1 << 8 }, new[] { focus.depth, focus.cullingMask });
 		Assert.Equal(0.2f, GameObject.Find("Focus Light").light.intensity, 2);
+		// The backdrop faces the focus camera and fills its view.
+		Transform back = GameObject.Find("Screen background").transform;
+		Assert.True(Vector3.Dot(back.forward, focus.transform.forward) > 0.99f);
+		Vector3 low = focus.WorldToScreenPoint(back.TransformPoint(new Vector3(-0.5f, -0.5f, 0)));
+		Vector3 high = focus.WorldToScreenPoint(back.TransformPoint(new Vector3(0.5f, 0.5f, 0)));
+		Assert.True(low.x < 1 && low.y < 1 && high.x > Screen.width - 1 && high.y > Screen.height - 1, low + " " + high);
 		Play.Click();
 		Host.Run(2);
 		Assert.Equal(new[] { 0, 0 }, new[] { vase.layer, leaf.layer });

@@ -1,5 +1,6 @@
 using System.IO;
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
@@ -55,8 +56,8 @@ namespace Prilevan.I18n {
         }
 
         /// <summary>
-        /// Parsing throws ArgumentException on a duplicate msgid, including one shared by both
-        /// files, since both share the dictionary.
+        /// Both files share the dictionary, so a msgid found twice, such as the header entry of
+        /// each, keeps the last msgstr read.
         /// </summary>
         public static bool readLanguageFile(string pLangFileName) {
             TextAsset po = (TextAsset)Resources.Load("I18n/" + pLangFileName + langFileExtension);
@@ -134,7 +135,7 @@ namespace Prilevan.I18n {
                 && currentmsgstr != null) {
                 // Any non-continuation line ends the entry and is then reparsed so a following
                 // msgid is not lost.
-                dict.Add(currentmsgid, currentmsgstr);
+                dict[unescape(currentmsgid)] = unescape(currentmsgstr);
                 currentmsgid = null;
                 currentmsgstr = null;
                 parseLine(line);
@@ -143,6 +144,11 @@ namespace Prilevan.I18n {
                 currentmsgid = null;
                 currentmsgstr = null;
             }
+        }
+
+        // Turns \n, \r and a backslash before any other character (as in \" or \\) back into the text.
+        static string unescape(string s) {
+            return Regex.Replace(s, @"\\(.)", m => m.Groups[1].Value == "n" ? "\n" : m.Groups[1].Value == "r" ? "\r" : m.Groups[1].Value);
         }
     }
 }

@@ -34,11 +34,11 @@ namespace Prilevan.I18n
 			foreach (I18nString i18nString in dictionaryToWrite)
 			{
 				if (i18nString.isInternal) {
-					// Text is written between quotes as is, so a quote or newline inside
-					// commonLangText ends up unescaped in the template.
-					potFileWriterWithProgLang.Write("msgid \"" + i18nString.commonLangText + "\"\nmsgstr " + "\"\"" + "\n\n"); 
+					// Text is written between quotes, with its quotes, backslashes and line breaks
+					// escaped.
+					potFileWriterWithProgLang.Write("msgid \"" + escape (i18nString.commonLangText) + "\"\nmsgstr " + "\"\"" + "\n\n"); 
 				}else{
-					potFileWriter.Write("msgid \"" + i18nString.commonLangText + "\"\nmsgstr " + "\"\"" + "\n\n");
+					potFileWriter.Write("msgid \"" + escape (i18nString.commonLangText) + "\"\nmsgstr " + "\"\"" + "\n\n");
 				} 
             }
 			
@@ -60,6 +60,17 @@ namespace Prilevan.I18n
 		{
 			i18nStrings.Clear ();
 		}
+
+        // PRIVATE METHODS
+
+        static string escape (string text)
+        {
+            // A null text is written as an empty one.
+            if (text == null)
+                return null;
+
+            return text.Replace ("\\", "\\\\").Replace ("\"", "\\\"").Replace ("\n", "\\n").Replace ("\r", "\\r");
+        }
 
         // PRIVATE CLASSES
 
