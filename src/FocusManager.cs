@@ -81,7 +81,6 @@ public class FocusManager : MonoBehaviour {
         // Faces the focus camera; FocusOn scales it to cover the view from just inside the far
         // plane, behind the focused object.
         screenBackground.transform.localEulerAngles = new Vector3(0, 0, 0);
-        screenBackground.transform.localScale = new Vector3(100, 100, 100);
         screenBackground.layer = LayerMask.NameToLayer("Focus");
 
         initialGameObjectToFocusOnLayers = new Dictionary<GameObject, int>();
@@ -109,7 +108,7 @@ public class FocusManager : MonoBehaviour {
         // Just inside the far plane (far 1000 puts it at 999.9) so the backdrop is never clipped
         // and stays behind the object.
         screenBackground.transform.localPosition = new Vector3(0, 0, focusCamera.camera.farClipPlane - .1f);
-        float backgroundHeight = 2 * (focusCamera.camera.farClipPlane - .1f) * Mathf.Tan(focusCamera.camera.fieldOfView * Mathf.Deg2Rad / 2);
+        float backgroundHeight = 2 * screenBackground.transform.localPosition.z * Mathf.Tan(focusCamera.camera.fieldOfView * Mathf.Deg2Rad / 2);
         screenBackground.transform.localScale = new Vector3(backgroundHeight * focusCamera.camera.aspect, backgroundHeight, 1);
         focusCamera.camera.depth = focusCamera.camera.depth + 1;
         focusCamera.camera.clearFlags = CameraClearFlags.SolidColor;
