@@ -145,9 +145,9 @@ public class FocusManager : MonoBehaviour {
         centerOfFocusTargetEulerAngles = centerOfFocus.transform.eulerAngles;
         initialFocusCameraTarget_cofRef = focusCamera.transform.localPosition;
 
-        Color cpp = screenBackground.renderer.material.color;
+        Color backgroundColor = screenBackground.renderer.material.color;
         // Backdrop starts transparent and fades in toward the material's own alpha.
-        screenBackground.renderer.material.color = new Color(cpp.r, cpp.g, cpp.b, 0);
+        screenBackground.renderer.material.color = new Color(backgroundColor.r, backgroundColor.g, backgroundColor.b, 0);
         backgroundAlphaTarget = backgroundMaterial.color.a;
 
         focusLightIntensityTarget = .2f;
@@ -217,8 +217,8 @@ public class FocusManager : MonoBehaviour {
                     if (centerOfFocusTargetEulerAngles.x < -85) centerOfFocusTargetEulerAngles.x = -85;
                 }
             }
-                Color cbfr = screenBackground.renderer.material.color;
-                screenBackground.renderer.material.color = new Color(cbfr.r, cbfr.g, cbfr.b, Mathf.SmoothDamp(cbfr.a, backgroundAlphaTarget, ref backgroundAlphaVelocity, .1f));
+                Color backgroundColor = screenBackground.renderer.material.color;
+                screenBackground.renderer.material.color = new Color(backgroundColor.r, backgroundColor.g, backgroundColor.b, Mathf.SmoothDamp(backgroundColor.a, backgroundAlphaTarget, ref backgroundAlphaVelocity, .1f));
                 focusLight.light.intensity = Mathf.SmoothDamp(focusLight.light.intensity, focusLightIntensityTarget, ref focusLightIntensityVelocity, .1f);
 
                 focusCamera.transform.localPosition = Vector3.SmoothDamp(focusCamera.transform.localPosition, focusCameraTarget_cofRef, ref focusCameraVelocity, .1f);

@@ -48,8 +48,8 @@ public class InteractiveObjectMenu : MonoBehaviour
 
 	public void OpenMenu ()
 	{
-		Vector3 mousePosision = Input.mousePosition;
-		Vector2 topleft_referenceishscreenspace = new Vector2 (mousePosision.x, Screen.height - mousePosision.y);
+		Vector3 mousePosition = Input.mousePosition;
+		Vector2 topleft_referenceishscreenspace = new Vector2 (mousePosition.x, Screen.height - mousePosition.y);
 		
 		
 		// Places the 512x504 menu around the cursor and keeps it inside the screen; the y is
@@ -113,8 +113,8 @@ public class InteractiveObjectMenu : MonoBehaviour
 			// One more slot than there are items, so the slot at angle 0 stays empty and the items
 			// sit around it.
 			float angle = 360f / (interactiveObject.PossibleDiscreteInteractions.Length+1);
-			Vector2 mousePosision = Input.mousePosition;
-			Vector2 gui_mouse_pos = GUIUtility.ScreenToGUIPoint(new Vector2(mousePosision.x, Screen.height - mousePosision.y));
+			Vector2 mousePosition = Input.mousePosition;
+			Vector2 gui_mouse_pos = GUIUtility.ScreenToGUIPoint(new Vector2(mousePosition.x, Screen.height - mousePosition.y));
 			hoveredInteraction = null;
 			for (int i=0;i<interactiveObject.PossibleDiscreteInteractions.Length;i++)
 			{
@@ -138,13 +138,13 @@ public class InteractiveObjectMenu : MonoBehaviour
 			}
 			
 			GUILayout.BeginArea(TitleRect);
-			GUIContent architectTxt = new GUIContent (hoveredInteraction == null?string.Empty:(string.Empty+(string)hoveredInteraction.action));
-			Rect activatedContinuousInteractionRect = GUILayoutUtility.GetRect (architectTxt, "label");
-			GUI.Label (new Rect (TitleRect.width / 2 - activatedContinuousInteractionRect.width / 2, TitleRect.height / 2 - activatedContinuousInteractionRect.height, activatedContinuousInteractionRect.width, activatedContinuousInteractionRect.height), architectTxt);
+			GUIContent actionText = new GUIContent (hoveredInteraction == null?string.Empty:(string.Empty+(string)hoveredInteraction.action));
+			Rect actionRect = GUILayoutUtility.GetRect (actionText, "label");
+			GUI.Label (new Rect (TitleRect.width / 2 - actionRect.width / 2, TitleRect.height / 2 - actionRect.height, actionRect.width, actionRect.height), actionText);
 			
-			GUIContent architectTxt2 = new GUIContent ((string)interactiveObject.ObjectName);
-			Rect activatedContinuousInteractionRect2 = GUILayoutUtility.GetRect (architectTxt2, "label");
-			GUI.Label (new Rect (TitleRect.width / 2 - activatedContinuousInteractionRect2.width / 2, TitleRect.height / 2 , activatedContinuousInteractionRect2.width, activatedContinuousInteractionRect2.height), architectTxt2);
+			GUIContent objectNameText = new GUIContent ((string)interactiveObject.ObjectName);
+			Rect objectNameRect = GUILayoutUtility.GetRect (objectNameText, "label");
+			GUI.Label (new Rect (TitleRect.width / 2 - objectNameRect.width / 2, TitleRect.height / 2 , objectNameRect.width, objectNameRect.height), objectNameText);
 			GUILayout.EndArea();
 	
 			GUILayout.EndArea();

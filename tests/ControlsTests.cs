@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// Player and camera controls (jobs 13-20).
+/// Player and camera controls.
 public class ControlsTests
 {
 	/// Notes the mouse messages that reach its object.

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// Jobs 1-6: the hazard hunt, in the example's scene.
+/// The hazard hunt, in the example's scene.
 public class HazardHuntTests
 {
 	const string SocketText = "Une prise surchargée peut prendre feu : débranchez la multiprise.";

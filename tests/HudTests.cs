@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// Jobs 21-27: the HUD widgets and effects.
+/// The HUD widgets and effects.
 public class HudTests
 {
 	static Texture2D Tex(string name, int width = 32, int height = 32)

@@ -26,7 +26,6 @@ public class I18nTests
 		}
 	}
 
-	// Job 28.
 	[Fact]
 	public void SelectLanguageTranslatesI18nStrings()
 	{
@@ -60,7 +59,6 @@ public class I18nTests
 			"de.po.txt", "msgid \"Quit\"\nmsgstr \"Beenden\"\n");
 	}
 
-	// Job 29.
 	[Fact]
 	public void WritePOTFilesWritesEachStringOnce()
 	{

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// Jobs 7-12: interactive objects driven by the host's mouse. The camera sits at the origin
+/// Interactive objects driven by the host's mouse. The camera sits at the origin
 /// looking along z; objects are small cubes 5 m in front, so the radial menu's items (190 px
 /// around the click) lie off them.
 public class InteractionTests
@@ -345,7 +345,7 @@ public class InteractionTests
 		Assert.False(fan.activeSelf);
 	}
 
-	/// Job 11: each discrete interaction, run from the menu.
+	/// Each discrete interaction, run from the menu.
 	public class Discrete
 	{
 		[Fact]
