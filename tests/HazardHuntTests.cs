@@ -126,7 +126,7 @@ public class HazardHuntTests
 			finished = Time.time;
 		}
 		Assert.NotNull(congratulations);
-		int seconds = Mathf.FloorToInt(finished - 0.02f);
+		int seconds = Mathf.FloorToInt(finished - Time.deltaTime);
 		Assert.EndsWith("00 minute et " + seconds.ToString("00") + " secondes", congratulations);
 		Assert.Null(Find("Chrono"));
 		Assert.Contains("02", Play.Texts());
